@@ -55,11 +55,18 @@ namespace UT99RegFix
 			UT99Registry ut99Reg = new UT99Registry();
 			// The path is trimmed here, but TextChanged checks the untrimmed text, so a path with
 			// stray spaces keeps Save disabled.
-			ut99Reg.CreateSettings(IDTxtPath.Text.Trim());
+			try
+			{
+				ut99Reg.CreateSettings(IDTxtPath.Text.Trim());
+			}
+			catch (Exception ex)
+			{
+				// Writing under LocalMachine or ClassesRoot needs administrator rights.
+				MessageBox.Show("Could not write registry settings.\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				return;
+			}
 			ut99Reg = null;
 			
-			// No exception handling: if writing under LocalMachine or ClassesRoot fails, the
-			// exception escapes before this message.
 			MessageBox.Show("Registry settings written successfully.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 		private void IDTxtPath_TextChanged(object sender, System.EventArgs e)

@@ -30,6 +30,14 @@ namespace UT99RegFix.Tests
             return folder;
         }
 
+        static string GameFolder()
+        {
+            string game = NewFolder();
+            Directory.CreateDirectory(Path.Combine(game, "System"));
+            File.WriteAllText(Path.Combine(game, "System", "UnrealTournament.exe"), "");
+            return game;
+        }
+
         static object Read(RegistryKey root, string key, string name)
         {
             using (RegistryKey k = root.OpenSubKey(key))
@@ -39,13 +47,34 @@ namespace UT99RegFix.Tests
         [Fact]
         public void CreateSettings_WritesEveryEntryDerivedFromTheFolder()
         {
-            new UT99Registry().CreateSettings(@"C:\UT");
+            // A store that can't be written (as without administrator rights) makes Save show an
+            // error, not crash; this runs before anything else here opens the registry.
+            string blocked = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine");
+            File.WriteAllText(blocked, "");
+            using (frmMain form = new frmMain())
+            using (Timer timer = new Timer())
+            {
+                string caption = null;
+                timer.Tick += delegate
+                {
+                    Form box = Application.OpenForms[Application.OpenForms.Count - 1];
+                    if (box != form) { caption = box.Text; box.Close(); }
+                };
+                timer.Start();
+                form.Show();
+                form.Controls["IDTxtPath"].Text = GameFolder();
+                ((Button)form.Controls["IDBtnSave"]).PerformClick();
+                Assert.Equal("Error", caption);
+            }
+            File.Delete(blocked);
 
-            Assert.Equal(@"C:\UT", Read(Registry.LocalMachine, @"SOFTWARE\Unreal Technology\Installed Apps\UnrealTournament\", "Folder"));
-            Assert.Equal(@"C:\UT\System\Setup.exe uninstall ""UnrealTournament""", Read(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\UnrealTournament\", "UninstallString"));
+            new UT99Registry().CreateSettings(@"C:\Unreal Tournament");
+
+            Assert.Equal(@"C:\Unreal Tournament", Read(Registry.LocalMachine, @"SOFTWARE\Unreal Technology\Installed Apps\UnrealTournament\", "Folder"));
+            Assert.Equal(@"""C:\Unreal Tournament\System\Setup.exe"" uninstall ""UnrealTournament""", Read(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\UnrealTournament\", "UninstallString"));
             Assert.Equal("", Read(Registry.ClassesRoot, @"unreal\", "URL Protocol"));
-            Assert.Equal(@"C:\UT\System\UnrealTournament.exe ""%1""", Read(Registry.ClassesRoot, @"unreal\Shell\open\command\", ""));
-            Assert.Equal(@"C:\UT\System\Setup.exe install ""%1""", Read(Registry.ClassesRoot, @"Unreal.Module\Shell\open\command\", ""));
+            Assert.Equal(@"""C:\Unreal Tournament\System\UnrealTournament.exe"" ""%1""", Read(Registry.ClassesRoot, @"unreal\Shell\open\command\", ""));
+            Assert.Equal(@"""C:\Unreal Tournament\System\Setup.exe"" install ""%1""", Read(Registry.ClassesRoot, @"Unreal.Module\Shell\open\command\", ""));
             // Each extension names a class that has an open command.
             foreach (string extension in new[] { @".unr\", @".unreal\", @".umod\" })
             {
@@ -57,14 +86,10 @@ namespace UT99RegFix.Tests
         [Fact]
         public void SaveIsEnabledOnlyForAFolderHoldingTheGame()
         {
-            string game = NewFolder();
-            Directory.CreateDirectory(Path.Combine(game, "System"));
-            File.WriteAllText(Path.Combine(game, "System", "UnrealTournament.exe"), "");
-
             using (frmMain form = new frmMain())
             {
                 Control path = form.Controls["IDTxtPath"], save = form.Controls["IDBtnSave"];
-                path.Text = game;
+                path.Text = GameFolder();
                 Assert.True(save.Enabled);
                 path.Text = NewFolder();
                 Assert.False(save.Enabled);

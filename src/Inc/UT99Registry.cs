@@ -32,9 +32,9 @@ namespace UT99RegFix.Src.Inc
             // Create Windows Unistall key value
             KeyUT99 = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\UnrealTournament\");
             KeyUT99.SetValue("DisplayName", "Unreal Tournament");
-            // Example: with Path C:\UT this is C:\UT\System\Setup.exe uninstall
+            // Example: with Path C:\UT this is "C:\UT\System\Setup.exe" uninstall
             // "UnrealTournament".
-            KeyUT99.SetValue("UninstallString", Path + "\\System\\Setup.exe uninstall \"UnrealTournament\"");
+            KeyUT99.SetValue("UninstallString", "\"" + Path + "\\System\\Setup.exe\" uninstall \"UnrealTournament\"");
             KeyUT99.SetValue("DisplayIcon", Path + "\\Help\\Unreal.ico");
 
             // Create Unreal - protocol
@@ -57,9 +57,9 @@ namespace UT99RegFix.Src.Inc
             KeyUT99.SetValue("", "&Play this Unreal level");
 
             KeyUT99 = Registry.ClassesRoot.CreateSubKey(@"unreal\Shell\open\command\");
-            // The path is not quoted, so %1 reaches the game as its only argument only when Path
-            // has no spaces.
-            KeyUT99.SetValue("", Path + "\\System\\UnrealTournament.exe \"%1\"");
+            // The executable is quoted, so a Path with spaces still names it and %1 stays its only
+            // argument.
+            KeyUT99.SetValue("", "\"" + Path + "\\System\\UnrealTournament.exe\" \"%1\"");
 
             // Create Unreal.Link
             KeyUT99 = Registry.ClassesRoot.CreateSubKey(@"Unreal.Link\");
@@ -75,7 +75,7 @@ namespace UT99RegFix.Src.Inc
             KeyUT99.SetValue("", "&Play this Unreal level");
 
             KeyUT99 = Registry.ClassesRoot.CreateSubKey(@"Unreal.Link\Shell\open\command\");
-            KeyUT99.SetValue("", Path + "\\System\\UnrealTournament.exe \"%1\"");
+            KeyUT99.SetValue("", "\"" + Path + "\\System\\UnrealTournament.exe\" \"%1\"");
 
             // Create Unreal.Map
             KeyUT99 = Registry.ClassesRoot.CreateSubKey(@"Unreal.Map\");
@@ -91,7 +91,7 @@ namespace UT99RegFix.Src.Inc
             KeyUT99.SetValue("", "&Play this Unreal level");
 
             KeyUT99 = Registry.ClassesRoot.CreateSubKey(@"Unreal.Map\Shell\open\command\");
-            KeyUT99.SetValue("", Path + "\\System\\UnrealTournament.exe \"%1\"");
+            KeyUT99.SetValue("", "\"" + Path + "\\System\\UnrealTournament.exe\" \"%1\"");
 
             // Create Unreal Module
             KeyUT99 = Registry.ClassesRoot.CreateSubKey(@"Unreal.Module\");
@@ -108,7 +108,7 @@ namespace UT99RegFix.Src.Inc
 
             KeyUT99 = Registry.ClassesRoot.CreateSubKey(@"Unreal.Module\Shell\open\command\");
             // Modules open with Setup.exe install, not the game executable.
-            KeyUT99.SetValue("", Path + "\\System\\Setup.exe install \"%1\"");
+            KeyUT99.SetValue("", "\"" + Path + "\\System\\Setup.exe\" install \"%1\"");
 
             // Load ext. associatios
             KeyUT99 = Registry.ClassesRoot.CreateSubKey(@".unr\");
